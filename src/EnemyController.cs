@@ -68,7 +68,7 @@ public class EnemyController : MonoBehaviour {
 			// AttackDuration is the gap between hits: with 1.5, damage lands at most once per 1.5
 			// seconds, while the animation still plays every frame.
 			nextAttack = Time.time + AttackDuration;
-			Target.SendMessage ("PlayerDamage", AttackHitDamage);
+			Target.SendMessage ("ApplyDamage", AttackHitDamage);
 
 				audio.PlayOneShot (attackSound);
 		}
@@ -80,6 +80,10 @@ public class EnemyController : MonoBehaviour {
 			animation.Play ("attack2");
 		}
 	}
+	}
+
+	public void ApplyDamage (float damage) {
+		Health -= damage;
 	}
 
 	public void Chase () {

@@ -11,7 +11,7 @@ public class NormalShop : MonoBehaviour {
 	public int[] _clipPrices;
 	public Vector3[] _UpgradePercentages;
 	public float _upgradePriceCoeficient = 2.0f;
-	private GameManager _manager;
+	protected GameManager _manager;
 
 	/// <summary>
 	/// Found in Awake so it is set before any Start runs.
@@ -54,9 +54,9 @@ public class NormalShop : MonoBehaviour {
 
 	public void UpgradeWeapon ( int weaponID, int currentMoney, GUIText text ) {
 
-		// Price scales with the stored upgrade level, e.g. base 150 × 2.0 × level 3 = 900; the
+		// Price scales with the next upgrade level, e.g. base 150 × 2.0 × (level 2 + 1) = 900; the
 		// cast below drops any fraction.
-		float upgradePrice = _upgradeBasePrices [ weaponID  ] * _upgradePriceCoeficient * PreviewLabs.PlayerPrefs.GetInt ( "Weapon" + weaponID + "UpgradeLevel" );
+		float upgradePrice = _upgradeBasePrices [ weaponID  ] * _upgradePriceCoeficient * ( PreviewLabs.PlayerPrefs.GetInt ( "Weapon" + weaponID + "UpgradeLevel" ) + 1 );
 
 		if ( currentMoney >= upgradePrice ) {
 			

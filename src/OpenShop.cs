@@ -82,9 +82,8 @@ public class OpenShop : MonoBehaviour {
 			{
 				if(_isAdvancedShop)
 				{
-					// Advanced price is base * coefficient * current level, e.g. 100 * 2 * level 3
-					// = 600.
-					_priceText1.text = (_advancedShop._upgradeBasePrices[weaponID] * _advancedShop._upgradePriceCoeficient * PlayerPrefs.GetInt("Weapon" + weaponID + "UpgradeLevel")).ToString();
+					// Advanced price also uses the next level, e.g. 100 * 2 * (2 + 1) = 600.
+					_priceText1.text = (_advancedShop._upgradeBasePrices[weaponID] * _advancedShop._upgradePriceCoeficient * (PlayerPrefs.GetInt("Weapon" + weaponID + "UpgradeLevel") + 1)).ToString();
 					_priceText2.text = string.Empty;
 				}
 				else

@@ -176,7 +176,7 @@ public class PlayerWeapons : MonoBehaviour
 				}
 			}
 		}
-		else if(_controlSheme ==ControlType.topdown1)
+		else
 		{
 			if(Input.touchCount >0)
 			{
@@ -261,12 +261,12 @@ public class PlayerWeapons : MonoBehaviour
 	
 	void FPSScheme()
 	{
-		
+		TopDownScheme();
 	}
 	
 	void TPSScheme()
 	{
-		
+		TopDownScheme();
 	}
 	
 	

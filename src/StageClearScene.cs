@@ -79,8 +79,8 @@ public class StageClearScene : MonoBehaviour {
 
 	/****		Cleaning	/****/
 	IEnumerator ShowCleaningStats ( ) {
-		// Same timing, scoring and save as the run-or-die sequence; only the fourth line shows the
-		// OverTimeBonus key.
+		// Same timing, scoring and save as the run-or-die sequence; only the fourth line and the
+		// total use the OverTimeBonus key.
 		yield return new WaitForSeconds ( 1 );
 		
 		guiText.text += "Stage Score: " + PreviewLabs.PlayerPrefs.GetInt ( "StageScore" );
@@ -103,7 +103,7 @@ public class StageClearScene : MonoBehaviour {
 		int _totalLevelScore = PreviewLabs.PlayerPrefs.GetInt ( "StageScore" ) 
 			+ ( PreviewLabs.PlayerPrefs.GetInt ( "EnemiesKilled" ) * 100 ) 
 				+ ( PreviewLabs.PlayerPrefs.GetInt ( "EnemiesFragged" ) * 100 ) 
-					+ ( PreviewLabs.PlayerPrefs.GetInt ( "TimeBonus") );
+					+ ( PreviewLabs.PlayerPrefs.GetInt ( "OverTimeBonus") );
 		
 		if ( PreviewLabs.PlayerPrefs.HasKey ( "GlobalScore" ) ) {
 			

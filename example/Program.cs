@@ -1,0 +1,83 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+/// <summary>
+/// The example: it does Unity's part for the game's scripts on the engine stand-in. It loads the
+/// scene named on the command line (index or name, 0 by default; --advanced gives the shop its
+/// in-app purchases), runs 60 frames a second and turns typed lines into input and UI messages:
+///   wait SECONDS | axis NAME VALUE | hold BUTTON | release BUTTON | key KEY | mouse X Y | wheel VALUE
+///   touch X Y [FINGER] | untouch [FINGER] | platform NAME | send OBJECT METHOD [NUMBER]
+/// It prints each GUIText that shows up or changes, what OnGUI labels, every scene it loads and
+/// every log line, and stops at the end of its input.
+/// </summary>
+public static class Program
+{
+	static readonly Dictionary<object, string> _shown = new Dictionary<object, string>(ReferenceEqualityComparer.Instance);
+	static string _scene = "", _labels = "";
+
+	public static void Main(string[] args)
+	{
+		Scenes.Register(args.Contains("--advanced"));
+		Scenes.SavedGame();
+		string scene = args.FirstOrDefault(a => !a.StartsWith("--")) ?? "0";
+		if (int.TryParse(scene, out int index)) Host.Load(index);
+		else Host.Load(scene);
+		Show();
+		string line;
+		while ((line = Console.ReadLine()) != null)
+		{
+			string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+			if (w.Length == 0 || w[0].StartsWith("#")) continue;
+			switch (w[0])
+			{
+				case "wait":
+					for (int i = (int)Math.Round(Number(w[1]) * 60); i > 0; i--)
+					{
+						Host.Frame(1f / 60);
+						Show();
+					}
+					break;
+				case "axis": Input.SetAxis(w[1], Number(w[2])); break;
+				case "hold": Input.SetButton(w[1], true); break;
+				case "release": Input.SetButton(w[1], false); break;
+				case "key": Input.PressKey(Enum.Parse<KeyCode>(w[1], true)); break;
+				case "mouse": Input.mousePosition = new Vector3(Number(w[1]), Number(w[2]), 0); break;
+				case "wheel": Input.SetAxis("Mouse ScrollWheel", Number(w[1])); break;
+				case "touch": Input.SetTouch(w.Length > 3 ? (int)Number(w[3]) : 0, new Vector2(Number(w[1]), Number(w[2]))); break;
+				case "untouch": Input.ReleaseTouch(w.Length > 1 ? (int)Number(w[1]) : 0); break;
+				case "platform": Application.platform = Enum.Parse<RuntimePlatform>(w[1], true); break;
+				case "send":
+					GameObject target = GameObject.Find(w[1]);
+					if (target == null) Console.WriteLine("no object " + w[1]);
+					else target.SendMessage(w[2], w.Length > 3 ? Number(w[3]) : null);
+					break;
+				default: Console.WriteLine("unknown line: " + line); break;
+			}
+		}
+	}
+
+	static float Number(string text) { return float.Parse(text, System.Globalization.CultureInfo.InvariantCulture); }
+
+	static void Show()
+	{
+		string labels = string.Join(" ", GUI.labels);
+		if (labels != _labels) Console.WriteLine(Time.time.ToString("0.00") + " [OnGUI] " + (_labels = labels));
+		if (Application.loadedLevelName != _scene)
+		{
+			_scene = Application.loadedLevelName;
+			_shown.Clear();
+			Console.WriteLine("-- scene " + Application.loadedLevel + " " + _scene);
+			return;
+		}
+		List<GUIText> texts = Host.All<GUIText>().Where(t => t.enabled).ToList();
+		foreach (object gone in _shown.Keys.Except(texts).ToList()) _shown.Remove(gone);
+		foreach (GUIText text in texts)
+			if (!_shown.TryGetValue(text, out string before) || before != text.text)
+			{
+				_shown[text] = text.text;
+				if (text.text != "") Console.WriteLine(Time.time.ToString("0.00") + " [" + text.gameObject.name + "] " + text.text.Replace("\n", " | "));
+			}
+	}
+}
