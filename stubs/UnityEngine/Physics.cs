@@ -1,7 +1,8 @@
 // Stand-in of the Unity engine (UnityEngine, Unity 4 API), not the engine itself: plain physics,
 // to the contract in ENGINE.md. Colliders are spheres or boxes around their object; there is no
 // gravity and no collision response, but a CharacterController does not go below the ground plane
-// (y = 0), where the scripts' own gravity would otherwise take the player.
+// (y = 0), where the scripts' own gravity would otherwise take the player. An object made during a
+// frame joins trigger events from the next frame, after its Start, as in Unity.
 using System;
 using System.Collections.Generic;
 
