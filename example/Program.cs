@@ -63,7 +63,7 @@ public static class Program
 	static void Show()
 	{
 		string labels = string.Join(" ", GUI.labels);
-		if (labels != _labels) Console.WriteLine(Time.time.ToString("0.00") + " [OnGUI] " + (_labels = labels));
+		if (labels != _labels && (_labels = labels) != "") Console.WriteLine(Time.time.ToString("0.00") + " [OnGUI] " + labels);
 		if (Application.loadedLevelName != _scene)
 		{
 			_scene = Application.loadedLevelName;
