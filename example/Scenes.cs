@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Reflection;
 using GoogleMobileAds;
 using UnityEngine;
-using Object = UnityEngine.Object;
 
 /// <summary>
 /// The scenes the scripts load, built in code from the game's components with their inspector

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Xunit;
-using Object = UnityEngine.Object;
 
 // Jobs 11-18: the player.
 public class PlayerTests : Play

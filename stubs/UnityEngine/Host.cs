@@ -96,8 +96,8 @@ namespace UnityEngine
 				Call(b, "Awake");
 				if (b.enabled) Call(b, "OnEnable");
 			}
-			foreach (MonoBehaviour b in Behaviours()) if (b._awoken && !b._started && b.enabled && Alive(b)) { b._started = true; Call(b, "Start"); }
-			foreach (MonoBehaviour b in Behaviours()) if (b._started && b.enabled && Alive(b)) Call(b, "Update");
+			foreach (MonoBehaviour b in All<MonoBehaviour>()) if (b._awoken && !b._started && b.enabled && Alive(b)) { b._started = true; Call(b, "Start"); }
+			foreach (MonoBehaviour b in All<MonoBehaviour>()) if (b._started && b.enabled && Alive(b)) Call(b, "Update");
 			foreach (Coroutine c in _coroutines.ToArray())
 				if (!Alive(c._owner) || Ready(c) && !Step(c)) _coroutines.Remove(c);
 			foreach (Invocation i in _invokes.ToArray())
@@ -110,7 +110,7 @@ namespace UnityEngine
 			foreach (GameObject go in Scene()) if (go.activeInHierarchy && go.animation) go.animation.Advance(Time.deltaTime);
 			GUI.textures.Clear();
 			GUI.labels.Clear();
-			foreach (MonoBehaviour b in Behaviours()) if (b._started && b.enabled && Alive(b)) Call(b, "OnGUI");
+			foreach (MonoBehaviour b in All<MonoBehaviour>()) if (b._started && b.enabled && Alive(b)) Call(b, "OnGUI");
 			Input.EndFrame();
 			if (_async != null && !_async.isDone)
 			{
@@ -151,14 +151,7 @@ namespace UnityEngine
 			return tree;
 		}
 
-		internal static List<Collider> Colliders()
-		{
-			List<Collider> colliders = new List<Collider>();
-			foreach (GameObject go in Scene())
-				if (go.activeInHierarchy)
-					foreach (Component c in go._components) if (c is Collider collider && collider.enabled) colliders.Add(collider);
-			return colliders;
-		}
+		internal static List<Collider> Colliders() { return All<Collider>().FindAll(c => c.enabled); }
 
 		// Behaviours of the tree that are awake, enabled and active.
 		internal static List<MonoBehaviour> Live(GameObject go)
@@ -177,14 +170,6 @@ namespace UnityEngine
 		}
 
 		static bool Alive(MonoBehaviour b) { return b && b.gameObject.activeInHierarchy; }
-
-		static List<MonoBehaviour> Behaviours()
-		{
-			List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
-			foreach (GameObject go in Scene())
-				foreach (Component c in go._components) if (c is MonoBehaviour b) behaviours.Add(b);
-			return behaviours;
-		}
 
 		// Inspector fields are never null in Unity: strings start empty, arrays and lists with nothing.
 		internal static void Added(Component c)

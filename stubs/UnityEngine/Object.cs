@@ -44,14 +44,7 @@ namespace UnityEngine
 			if (obj) Host._destroy.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
 		}
 
-		public static Object FindObjectOfType(Type type)
-		{
-			foreach (GameObject go in Host.Scene())
-				if (go.activeInHierarchy)
-					foreach (Component c in go._components)
-						if (type.IsInstanceOfType(c) && c) return c;
-			return null;
-		}
+		public static Object FindObjectOfType(Type type) { return Host.All<Component>().Find(type.IsInstanceOfType); }
 	}
 
 	public sealed class GameObject : Object
