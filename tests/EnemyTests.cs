@@ -218,12 +218,19 @@ public class EnemyTests : Play
 		Find<EnemySpawner>()._isSpawning = false;
 		Object.Destroy(Obj("Guard"));
 		EnemyController zombie = Obj("Zombie").GetComponent<EnemyController>();
-		zombie.transform.position = new Vector3(0, 0, 6);
+		zombie.transform.position = new Vector3(0, 0, 100);
+		Run(40);
+		zombie.transform.position = new Vector3(0, zombie.transform.position.y, 6);
 		Run(2.5f);
 		Assert.Equal(40, Player._armor);
 		Assert.Equal("zombie attack", zombie.audio.lastPlayed.name);
 
-		Obj("Zombie").SendMessage("ApplyDamage", 20);
+		// After its patrol's push down, a Rifle shot from a step back still reaches it.
+		Player.transform.position = new Vector3(0, 0, -4);
+		Find<PlayerWeapons>().SelectWeapon(true);
+		Input.mousePosition = new Vector3(400, 500, 0);
+		Frame();
+		Input.SetButton("Fire1", true);
 		Frame();
 		Assert.True(zombie.animation.IsPlaying("die"));
 		Assert.Equal("victory", zombie.audio.lastPlayed.name);

@@ -149,6 +149,13 @@ public class PlayerTests : Play
 		Assert.Equal(25, enemy._life);
 		Run(1);
 		Assert.False(Weapons._meleeCollider.enabled);
+		// A later swing starts its clip over and hurts again.
+		Input.SetButton("Fire2", false);
+		Run(1);
+		Input.SetButton("Fire2", true);
+		Frame();
+		Frame();
+		Assert.Equal(0, enemy._life);
 
 		Weapons._isTimeAnimationBasedOrZoneBased = false;
 		Weapons._activateColliderTimeOnAnimation = new Vector2(0.2f, 0.5f);

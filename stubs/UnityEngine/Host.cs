@@ -1,6 +1,6 @@
 // Stand-in of the Unity engine (UnityEngine, Unity 4 API), not the engine itself: the host side
 // that runs scenes and frames for the example and the tests (Host, and the Input setters), and
-// Application, Time, Screen, Input, Debug and PlayerPrefs, to the contract in ENGINE.md.
+// Application, Time, Screen, Input, Debug and PlayerPrefs.
 using System;
 using System.Collections;
 using System.Collections.Generic;

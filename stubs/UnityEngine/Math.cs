@@ -1,5 +1,5 @@
 // Stand-in of the Unity engine (UnityEngine, Unity 4 API), not the engine itself: vectors,
-// rotations, colours, rectangles and random numbers, to the contract in ENGINE.md.
+// rotations, colours, rectangles and random numbers.
 using System;
 
 namespace UnityEngine

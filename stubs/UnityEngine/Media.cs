@@ -1,6 +1,7 @@
 // Stand-in of the Unity engine (UnityEngine, Unity 4 API), not the engine itself: animation,
-// sound and GUI components that keep their state for the host to read, to the contract in
-// ENGINE.md. Nothing is drawn and nothing is heard.
+// sound and GUI components that keep their state for the host to read. Nothing is drawn and
+// nothing is heard. A clip with the Default or Once wrap mode stops at its end and goes back to
+// time 0, as in Unity; ClampForever holds at its end and keeps playing; Loop runs on.
 using System;
 using System.Collections.Generic;
 
@@ -53,10 +54,12 @@ namespace UnityEngine
 			{
 				if (!s._playing) continue;
 				s.time += deltaTime * s.speed;
-				if ((s.wrapMode == WrapMode.Once || s.wrapMode == WrapMode.ClampForever) && s.time >= s.length)
+				if (s.wrapMode == WrapMode.Loop || s.time < s.length) continue;
+				if (s.wrapMode == WrapMode.ClampForever) s.time = s.length;
+				else
 				{
-					s.time = s.length;
-					s._playing = s.wrapMode == WrapMode.ClampForever;
+					s.time = 0f;
+					s._playing = false;
 				}
 			}
 		}

@@ -1,5 +1,5 @@
 // Stand-in of the Unity engine (UnityEngine, Unity 4 API), not the engine itself: objects,
-// components, messages and coroutines, to the contract in ENGINE.md.
+// components, messages and coroutines.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,8 +1,9 @@
-// Stand-in of the Unity engine (UnityEngine, Unity 4 API), not the engine itself: plain physics,
-// to the contract in ENGINE.md. Colliders are spheres or boxes around their object; there is no
-// gravity and no collision response, but a CharacterController does not go below the ground plane
-// (y = 0), where the scripts' own gravity would otherwise take the player. An object made during a
-// frame joins trigger events from the next frame, after its Start, as in Unity.
+// Stand-in of the Unity engine (UnityEngine, Unity 4 API), not the engine itself: plain physics.
+// Colliders are spheres or boxes around their object; there is no gravity and no collision
+// response, but neither a CharacterController nor a rigidbody's motion goes below the ground plane
+// (y = 0), where the scripts' own gravity and pushes would otherwise take the player and the
+// enemies. An object made during a frame joins trigger events from the next frame, after its
+// Start, as in Unity.
 using System;
 using System.Collections.Generic;
 
@@ -135,14 +136,17 @@ namespace UnityEngine
 			return !ReferenceEquals(hitInfo.collider, null);
 		}
 
-		// Frame step: rigidbodies move by their velocity, then first overlaps with a trigger are told.
+		// Frame step: rigidbodies move by their velocity down to the ground plane, then first overlaps with a trigger are told.
 		// An object made during this frame joins from the next one, after its Start, as in Unity.
 		internal static void Step(ref HashSet<(Collider, Collider)> touching)
 		{
 			foreach (GameObject go in Host.Scene())
 			{
 				Rigidbody body = go.rigidbody;
-				if (body && go.activeInHierarchy) go.transform.position += body.velocity * Time.deltaTime;
+				if (!body || !go.activeInHierarchy) continue;
+				Vector3 p = go.transform.position + body.velocity * Time.deltaTime;
+				if (p.y < 0f) p.y = 0f;
+				go.transform.position = p;
 			}
 			List<Collider> colliders = Host.Colliders();
 			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
