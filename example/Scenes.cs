@@ -72,7 +72,7 @@ public static class Scenes
 	{
 		GameObject game = Make("GameManager", Vector3.zero);
 		game.AddComponent<GameManager>();
-		Set(game.AddComponent<GameRules>(), "_gameMode", mode, "_enemiesToKill", 5, "_overTimeDuration", 10, "_deadDuration", 5, "_timeRecord", 120);
+		Set(game.AddComponent<GameRules>(), "_gameMode", mode, "_enemiesToKill", 5, "_overTimeDuration", 10, "_deadDuration", 5, "_timeRecord", mode == GameModes.Survival ? 5 : 120);
 
 		GameObject cameras = Make("Cameras", Vector3.zero);
 		cameras.AddComponent<SoundManagerChildern>();
@@ -82,6 +82,7 @@ public static class Scenes
 		GameObject menuCam = Make("MenuCam", new Vector3(0, 20, -5), cameras);
 		menuCam.AddComponent<Camera>();
 		menuCam.AddComponent<AudioListener>();
+		Make("Music", Vector3.zero).AddComponent<AudioSource>().gameObject.AddComponent<soundManagerItself>();
 
 		// The HUD and the phone controls.
 		GameObject gui = Make("Gui", Vector3.zero);

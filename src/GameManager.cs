@@ -69,11 +69,17 @@ public class GameManager : MonoBehaviour {
 		if ( weapons )
 			weapons.SaveWeaponStats ( );
 
-		// Every whole second under the stage's time record is worth 100 points.
+		// Every whole second under the stage's time record is worth 100 points; in Survival, where
+		// the time is how long the player lived, every whole second over it.
+		float secondsToRecord = _rules._timeRecord - _rules._timer._playTime;
+
+		if ( _rules._gameMode == GameModes.Survival )
+			secondsToRecord = -secondsToRecord;
+
 		int timeBonus = 0;
 
-		if ( _rules._timer._playTime < _rules._timeRecord )
-			timeBonus = (int) ( _rules._timeRecord - _rules._timer._playTime ) * 100;
+		if ( secondsToRecord > 0 )
+			timeBonus = (int) secondsToRecord * 100;
 
 		int overTimeBonus = 0;
 

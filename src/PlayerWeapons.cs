@@ -100,14 +100,13 @@ public class PlayerWeapons : MonoBehaviour
 	}
 	public void SelectWeapon(bool selectPreviousOrNext)
 	{
+		int startIndex=_weaponSelectedIndex;
 		if(selectPreviousOrNext)
 		{
-			// Steps until it reaches an owned weapon whose status isn't empty. At least one such
-			// weapon must exist, or this loop never ends.
 			do{
 				 _weaponSelected=NextWeapon();
 			}
-			while(_weaponSelected._status==WeaponStatus.empty ||!_weaponSelected._owned);
+			while((_weaponSelected._status==WeaponStatus.empty ||!_weaponSelected._owned) && _weaponSelectedIndex!=startIndex);
 			
 		}
 		else
@@ -115,7 +114,7 @@ public class PlayerWeapons : MonoBehaviour
 			do{
 				 _weaponSelected=PreviousWeapon();
 			}
-			while(_weaponSelected._status==WeaponStatus.empty ||!_weaponSelected._owned);
+			while((_weaponSelected._status==WeaponStatus.empty ||!_weaponSelected._owned) && _weaponSelectedIndex!=startIndex);
 		}
 		_weaponSelected._renderEnabled=true;
 	}

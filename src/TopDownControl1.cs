@@ -51,7 +51,7 @@ public class TopDownControl1 : PlayerStatus
 		}
 		
 		CharacterMoveAnimation();
-		
+		BroadcastMessage("ShootAngle",transform.forward);
 		
 		_moveDirection *=_speed;
 		// Gravity is added after the speed scaling, so it falls at 20 units/s whatever _speed is.

@@ -158,7 +158,7 @@ public class WeaponProperties : MonoBehaviour
 	
 	public void PrematureReload(bool isReloading)
 	{
-		if(isReloading && _status!=WeaponStatus.reloading)
+		if(isReloading && _status!=WeaponStatus.reloading && _numberClips >0)
 		{
 			_player.animation.Play(_reloadAnimationName);
 			_reloadTime=Time.time+_reloadVelocity;

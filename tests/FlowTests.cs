@@ -56,15 +56,15 @@ public class FlowTests : Play
 	{
 		PlayerPrefs.SetInt("sound", 0);
 		Host.Load(1);
-		AudioSource music = new GameObject("Music").AddComponent<AudioSource>();
-		music.gameObject.AddComponent<soundManagerItself>();
 		Frame();
-		Assert.False(music.enabled);
+		Assert.False(Obj("Music").GetComponent<AudioSource>().enabled);
 		Assert.All(Obj("Cameras").GetComponentsInChildren<AudioListener>(), l => Assert.False(l.enabled));
 
-		PlayerPrefs.SetInt("sound", 1);
+		// A game that never saved the setting has sound on.
+		PlayerPrefs.DeleteAll();
 		Host.Load(1);
 		Frame();
+		Assert.True(Obj("Music").GetComponent<AudioSource>().enabled);
 		Assert.All(Obj("Cameras").GetComponentsInChildren<AudioListener>(), l => Assert.True(l.enabled));
 	}
 

@@ -80,6 +80,32 @@ public class PlayerTests : Play
 		Input.SetButton("Fire1", true);
 		Frame();
 		Assert.Equal(1, Find<GameManager>()._enemiesKilled);
+
+		// The shotgun's shells, made on one spot, pass through each other to the enemy.
+		Input.SetButton("Fire1", false);
+		enemy = Spawn<DumbAI>(new Vector3(0, 0, 8));
+		enemy._speed = 0;
+		WeaponProperties shotgun = Weapons._weaponsEquipped[2];
+		shotgun._owned = true;
+		shotgun._weaponAccuracy = Vector3.zero;
+		Weapons.SelectWeapon(true);
+		Input.SetButton("Fire1", true);
+		Frame();
+		Input.SetButton("Fire1", false);
+		Run(0.5f);
+		Assert.Equal(5, enemy._life);
+
+		// A single-stick player's Rifle shoots where the player faces.
+		Level(2);
+		enemy = Spawn<DumbAI>(new Vector3(8, 0, 0));
+		enemy._speed = 0;
+		Input.SetAxis("Horizontal", 1);
+		Frame();
+		Input.SetAxis("Horizontal", 0);
+		Weapons.SelectWeapon(true);
+		Input.SetButton("Fire1", true);
+		Frame();
+		Assert.Equal(20, enemy._life);
 	}
 
 	[Fact]
@@ -130,7 +156,10 @@ public class PlayerTests : Play
 		Run(0.1f);
 		Assert.Equal(WeaponStatus.normal, blaster._status);
 		Assert.Equal(10, blaster._numberBullets);
-		blaster.PrematureReload(true);
+		Obj("Blaster").SendMessage("PrematureReload", true);
+		Assert.Equal(WeaponStatus.normal, blaster._status);
+		blaster._numberClips = 1;
+		Obj("Blaster").SendMessage("PrematureReload", true);
 		Assert.Equal(WeaponStatus.reloading, blaster._status);
 	}
 
@@ -187,6 +216,11 @@ public class PlayerTests : Play
 
 		Weapons._weaponsEquipped[1]._status = WeaponStatus.empty;
 		Input.SetAxis("Mouse ScrollWheel", -1);
+		Frame();
+		Assert.Equal(0, Weapons._weaponSelectedIndex);
+		// With every owned weapon empty the wheel leaves the selection where it was.
+		Weapons._weaponsEquipped[0]._status = WeaponStatus.empty;
+		Input.SetAxis("Mouse ScrollWheel", 1);
 		Frame();
 		Assert.Equal(0, Weapons._weaponSelectedIndex);
 

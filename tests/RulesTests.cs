@@ -42,7 +42,7 @@ public class RulesTests : Play
 		Assert.Equal("Level2", Application.loadedLevelName);
 		Run(0.2f);
 		Assert.Equal("StageClear", Application.loadedLevelName);
-		Assert.Equal(10900, Saved.GetInt("TimeBonus"));
+		Assert.Equal(500, Saved.GetInt("TimeBonus"));
 		Assert.Equal("Survival", Saved.GetString("GameMode"));
 
 		Level(3);
@@ -50,6 +50,7 @@ public class RulesTests : Play
 		Run(0.1f);
 		Assert.Equal("StageClear", Application.loadedLevelName);
 		Assert.Equal("RunorDie", Saved.GetString("GameMode"));
+		Assert.Equal(11900, Saved.GetInt("TimeBonus"));
 		Assert.Equal(3, Saved.GetInt("LevelCleared"));
 	}
 
