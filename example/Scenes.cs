@@ -12,6 +12,10 @@ public static class Scenes
 {
 	public const int Menu = 4;
 
+	// The weapons' damage, fire rate and reload speed by id, as the levels give them and the saved game holds them.
+	static readonly int[] Damage = { 20, 30, 15 };
+	static readonly float[] FireRate = { 0.2f, 0.5f, 0.1f }, ReloadSpeed = { 1.5f, 2.5f, 2.5f };
+
 	public static void Register(bool advancedShop)
 	{
 		Host.AddScene(0, "Intro", () => new GameObject("Intro").AddComponent<StartingGame>());
@@ -32,6 +36,12 @@ public static class Scenes
 		PreviewLabs.PlayerPrefs.SetBool("Weapon1IsOwned", true);
 		PreviewLabs.PlayerPrefs.SetInt("Weapon1Clips", 2);
 		PreviewLabs.PlayerPrefs.SetInt("GlobalScore", 1000);
+		for (int id = 0; id < Damage.Length; id++)
+		{
+			PreviewLabs.PlayerPrefs.SetInt("Weapon" + id + "Damage", Damage[id]);
+			PreviewLabs.PlayerPrefs.SetFloat("Weapon" + id + "FireRate", FireRate[id]);
+			PreviewLabs.PlayerPrefs.SetFloat("Weapon" + id + "ReloadSpeed", ReloadSpeed[id]);
+		}
 		PreviewLabs.PlayerPrefs.Flush();
 	}
 
@@ -175,9 +185,9 @@ public static class Scenes
 		sack._meleeButton = meleeButton;
 		sack._weaponsEquipped = new List<WeaponProperties>
 		{
-			Weapon("Blaster", 0, weapons, player, "_projectile", bullet, "_projectileVelocity", 20, "_bulletsPerClip", 10, "_damage", 20, "_fireRate", 0.2f, "_reloadVelocity", 1.5f),
-			Weapon("Rifle", 1, weapons, player, "_isRaycastBased", true, "_bulletsPerClip", 5, "_damage", 30, "_fireRate", 0.5f),
-			Weapon("Shotgun", 2, weapons, player, "_projectile", bullet, "_projectileVelocity", 15, "_bulletsPerClip", 4, "_damage", 15, "_shells", 3, "_weaponAccuracy", new Vector3(3, 0, 0)),
+			Weapon("Blaster", 0, weapons, player, "_projectile", bullet, "_projectileVelocity", 20, "_bulletsPerClip", 10),
+			Weapon("Rifle", 1, weapons, player, "_isRaycastBased", true, "_bulletsPerClip", 5),
+			Weapon("Shotgun", 2, weapons, player, "_projectile", bullet, "_projectileVelocity", 15, "_bulletsPerClip", 4, "_shells", 3, "_weaponAccuracy", new Vector3(3, 0, 0)),
 		};
 		sack._weaponSelected = sack._weaponsEquipped[0];
 		GameObject flash = Make("MuzzleFlash", weapons.transform.position, weapons, "Muzzleflash");
@@ -312,6 +322,9 @@ public static class Scenes
 		weapon.AddComponent<AudioSource>();
 		WeaponProperties properties = Set(weapon.AddComponent<WeaponProperties>(), fields);
 		properties._weaponID = id;
+		properties._damage = Damage[id];
+		properties._fireRate = FireRate[id];
+		properties._reloadVelocity = ReloadSpeed[id];
 		properties._player = player;
 		properties._isReloadable = true;
 		properties._fireShotClip = new AudioClip { name = name + " shot" };

@@ -3,6 +3,7 @@
 // nothing is heard. A clip with the Default or Once wrap mode stops at its end and goes back to
 // time 0, as in Unity; ClampForever holds at its end and keeps playing; Loop runs on.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -23,7 +24,7 @@ namespace UnityEngine
 		public float normalizedTime { get { return time / length; } set { time = value * length; } }
 	}
 
-	public class Animation : Behaviour
+	public class Animation : Behaviour, IEnumerable
 	{
 		[NonSerialized] readonly Dictionary<string, AnimationState> _states = new Dictionary<string, AnimationState>();
 
@@ -47,6 +48,7 @@ namespace UnityEngine
 
 		public void CrossFade(string animation) { Play(animation); }
 		public bool IsPlaying(string name) { return _states.TryGetValue(name, out AnimationState state) && state._playing; }
+		public IEnumerator GetEnumerator() { return _states.Values.GetEnumerator(); }
 
 		internal void Advance(float deltaTime)
 		{
