@@ -106,7 +106,7 @@ public class PlayerWeapons : MonoBehaviour
 			do{
 				 _weaponSelected=NextWeapon();
 			}
-			while((_weaponSelected._status==WeaponStatus.empty ||!_weaponSelected._owned) && _weaponSelectedIndex!=startIndex);
+			while(((_weaponSelected._status==WeaponStatus.empty && _weaponSelected._numberClips==0) ||!_weaponSelected._owned) && _weaponSelectedIndex!=startIndex);
 			
 		}
 		else
@@ -114,7 +114,7 @@ public class PlayerWeapons : MonoBehaviour
 			do{
 				 _weaponSelected=PreviousWeapon();
 			}
-			while((_weaponSelected._status==WeaponStatus.empty ||!_weaponSelected._owned) && _weaponSelectedIndex!=startIndex);
+			while(((_weaponSelected._status==WeaponStatus.empty && _weaponSelected._numberClips==0) ||!_weaponSelected._owned) && _weaponSelectedIndex!=startIndex);
 		}
 		_weaponSelected._renderEnabled=true;
 	}

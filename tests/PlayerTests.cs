@@ -215,14 +215,29 @@ public class PlayerTests : Play
 		Assert.Equal(0, Weapons._weaponSelectedIndex);
 
 		Weapons._weaponsEquipped[1]._status = WeaponStatus.empty;
+		Weapons._weaponsEquipped[1]._numberClips = 0;
 		Input.SetAxis("Mouse ScrollWheel", -1);
 		Frame();
 		Assert.Equal(0, Weapons._weaponSelectedIndex);
 		// With every owned weapon empty the wheel leaves the selection where it was.
-		Weapons._weaponsEquipped[0]._status = WeaponStatus.empty;
+		WeaponProperties blaster = Weapons._weaponsEquipped[0];
+		blaster._status = WeaponStatus.empty;
+		blaster._numberClips = 0;
 		Input.SetAxis("Mouse ScrollWheel", 1);
 		Frame();
 		Assert.Equal(0, Weapons._weaponSelectedIndex);
+
+		// An empty Blaster given clips while the Rifle is held comes back on the wheel and reloads.
+		Weapons._weaponsEquipped[1]._status = WeaponStatus.normal;
+		Weapons._weaponsEquipped[1]._numberClips = 2;
+		Input.SetAxis("Mouse ScrollWheel", 1);
+		Frame();
+		Assert.Equal(1, Weapons._weaponSelectedIndex);
+		blaster._numberClips = 2;
+		Input.SetAxis("Mouse ScrollWheel", -1);
+		Run(0.1f);
+		Assert.Equal(0, Weapons._weaponSelectedIndex);
+		Assert.Equal("10 / 1", Obj("Ammo").GetComponent<GUIText>().text);
 
 		Application.platform = RuntimePlatform.Android;
 		Level(1);
