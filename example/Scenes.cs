@@ -339,7 +339,8 @@ public static class Scenes
 		SphereCollider body = enemy.AddComponent<SphereCollider>();
 		body.radius = 0.6f;
 		body.center = new Vector3(0, 1, 0);
-		enemy.AddComponent<Animation>();
+		// The attack clip is imported looping.
+		enemy.AddComponent<Animation>()["attack"].wrapMode = WrapMode.Loop;
 		enemy.AddComponent<AudioSource>();
 		return Set(enemy.AddComponent<T>(), "_life", 50, "_killScore", 100, "_hitAnimation", "hit", "_deathAnimation", "die", "_idleAnimation", "idle",
 			"_walkAnimation", "walk", "_attackAnimation", "attack", "_replacement", corpse, "_fragReplacement", gibs, "_itemsToDrop", drops, "_maxItemstoDrop", 1,

@@ -80,7 +80,7 @@ public class EnemyTests : Play
 	}
 
 	[Fact]
-	public void HandyAIShootsBurstsBetweenItsRanges()
+	public void HandyAIShootsBurstsBetweenItsRangesAndSwingsUpClose()
 	{
 		Level(1);
 		HandyAI enemy = Spawn<HandyAI>(new Vector3(0, 0, 6));
@@ -90,6 +90,14 @@ public class EnemyTests : Play
 		Run(1);
 		Assert.True(enemy._enemyWeapon._numberBullets < 3);
 		Assert.True(Player._armor < 50);
+
+		// Up close every swing hits.
+		Level(1);
+		Spawn<HandyAI>(new Vector3(0, 0, 1.5f));
+		Run(0.7f);
+		Assert.Equal(40, Player._armor);
+		Run(1);
+		Assert.Equal(30, Player._armor);
 	}
 
 	[Fact]

@@ -220,6 +220,7 @@ namespace UnityEngine
 				for (Type t = pair.Key.GetType(); t != typeof(Object); t = t.BaseType)
 					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 						if (!f.IsDefined(typeof(NonSerializedAttribute)) && !f.IsInitOnly) f.SetValue(pair.Value, Remap(f.GetValue(pair.Key), map));
+				if (pair.Key is Animation clips) ((Animation)pair.Value).CopyClips(clips);
 				if (pair.Value is MonoBehaviour b) _pendingAwake.Add(b);
 			}
 			return copy;

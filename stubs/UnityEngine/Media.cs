@@ -1,7 +1,8 @@
 // Stand-in of the Unity engine (UnityEngine, Unity 4 API), not the engine itself: animation,
 // sound and GUI components that keep their state for the host to read. Nothing is drawn and
 // nothing is heard. A clip with the Default or Once wrap mode stops at its end and goes back to
-// time 0, as in Unity; ClampForever holds at its end and keeps playing; Loop runs on.
+// time 0, as in Unity; ClampForever holds at its end and keeps playing; Loop runs on. A clone's
+// Animation has the original's clips with their settings, not their time or whether they play.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -49,6 +50,20 @@ namespace UnityEngine
 		public void CrossFade(string animation) { Play(animation); }
 		public bool IsPlaying(string name) { return _states.TryGetValue(name, out AnimationState state) && state._playing; }
 		public IEnumerator GetEnumerator() { return _states.Values.GetEnumerator(); }
+
+		internal void CopyClips(Animation original)
+		{
+			foreach (AnimationState s in original._states.Values)
+			{
+				AnimationState state = this[s.name];
+				state.layer = s.layer;
+				state.weight = s.weight;
+				state.speed = s.speed;
+				state.length = s.length;
+				state.wrapMode = s.wrapMode;
+				state.blendMode = s.blendMode;
+			}
+		}
 
 		internal void Advance(float deltaTime)
 		{
