@@ -20,6 +20,12 @@ public class CharacterLife : Rewards
     // method to apply damage to the character and check if its dead, fragged or just grazed
     public void ApplyDamage(int damage)
     {
+        // a dead or replaced character takes no more damage, e.g. from a second hit in the same frame
+        if (_life <= 0)
+        {
+            return;
+        }
+
         _life -= damage;
 
         // Damage that drives life to _fragLimit or below counts as a frag; e.g. life 10 hit for 40

@@ -69,6 +69,12 @@ public class EnemyWeaponProperties : MonoBehaviour
     // main method that defines the shooting actions when the NPC's trying to attack
     public void Shoot(bool isShooting)
     {
+        // a particle weapon stops emitting while it reloads or is empty
+        if (_isParticleOriented && _status != WeaponStatus.normal)
+        {
+            particleEmitter.emit = false;
+        }
+
         switch (_status)
         {
             case WeaponStatus.normal:               // if the weapon still has ammo, it shoots
@@ -132,8 +138,9 @@ public class EnemyWeaponProperties : MonoBehaviour
                 // Here each shot uses one _numberClips unit; the weapon empties when the count
                 // reaches zero.
                 _numberClips--;
+                _shootTime = Time.time + _fireRate;
 
-                if (_numberClips == 0)
+                if (_numberClips <= 0)
                 {
                     _status = WeaponStatus.empty;
                 }
@@ -152,8 +159,7 @@ public class EnemyWeaponProperties : MonoBehaviour
         if (Time.time >= _reloadTime)       // it reloads the weapon, resets reloading time and update's back the weapon status and number of clips
         {
             _isReloading = false;
-            // A clip is used up only when the reload completes; a reload that starts with zero
-            // clips left ends at -1.
+            // A clip is used up only when the reload completes.
             _numberClips--;
             _numberBullets = _bulletsPerClip;
             _status = WeaponStatus.normal;
@@ -167,7 +173,7 @@ public class EnemyWeaponProperties : MonoBehaviour
     // the enemy can also activate the premature reload
     public void PrematureReload(bool isReloading)
     {
-        if (isReloading && _status != WeaponStatus.reloading)                      // if the player press the reload button the the weapon will start to reload if it's not reloading already
+        if (isReloading && _status != WeaponStatus.reloading && _numberClips > 0)                      // if the player press the reload button the the weapon will start to reload if it's not reloading already
         {
             _player.animation.Play(_reloadAnimationName);               // reload animation is played for the entire player
             _reloadTime = Time.time + _reloadVelocity;

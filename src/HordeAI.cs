@@ -456,7 +456,7 @@ public class HordeAI : CharacterLife
 	void PatrolPointSearch()
 	{
 		//store the vector3
-		Vector3 randomPoint = Vector3.zero;
+		Vector3 randomPoint = _patrolDirection;
 		//Enable alayerMask, enabling not using raycast with an ennemy_layer
 		LayerMask layerMask = 1 << 8;
 		layerMask = ~layerMask;
@@ -469,18 +469,17 @@ public class HordeAI : CharacterLife
 			//Search path points in a distance using a ray,
 			//with not ennemy_layer, waypoint_layer
 			//(look how to make a waypoint_layer)
-			if (!Physics.Raycast(transform.position, directionObstacle, distanceObstacle, layerMask))
+			if (!Physics.Raycast(transform.position, directionObstacle, distanceObstacle, layerMask)
+				&& _pathPoints[i].transform.position != _patrolDirection)
 			{
 				_waypoint.Add(_pathPoints[i]);
 			}
 		}
 		//Search a random point in all path points
 		//where the point should be new
-		while (randomPoint == _patrolDirection)
+		while (randomPoint == _patrolDirection && _waypoint.Count > 0)
 		{
-			// This needs at least one visible waypoint at a position other than the current
-			// target. With an empty list, Random.Range(0, 0) returns 0 and the indexing throws. If
-			// every candidate equals _patrolDirection, the loop keeps drawing.
+			// Only new points are listed; with none in sight the enemy keeps its target.
 			randomPoint = _waypoint[Random.Range(0, _waypoint.Count)].transform.position;
 		}
 		//clear the list to use it again

@@ -43,11 +43,11 @@ public class Rewards : MonoBehaviour
             DropItem();
         }
 
-        if (isFragged)
+        // _rules and _spawner are optional; without them there is nothing to count.
+        if (isFragged && _rules)
         {
             float score;
 
-            // _rules and _spawner are required here; where they are absent, scoring throws.
             if (_rules._isOverTimeBonus)
             {
                 // e.g. _killScore 100 × 2 × 5 adds 1000; the float is truncated toward zero when
@@ -64,19 +64,26 @@ public class Rewards : MonoBehaviour
             _rules._manager._enemiesFragged++;
             _rules._manager._enemiesKilled += 1;
         }
-        else
+        else if (_rules)
         {
             _rules._manager._levelScore += _killScore;
             _rules._manager._enemiesKilled += 1;
         }
 
-        _spawner._enemiesOnScene--;
+        if (_spawner)
+        {
+            _spawner._enemiesOnScene--;
+        }
     }
 
     // player gets score for damaging the NPC (the more time the NPC survives, the more score the player gets)
     public void AddHitScore()
     {
         float score;
+        if (!_rules)
+        {
+            return;
+        }
         if (_rules._isOverTimeBonus)
         {
             // e.g. _killScore 100 × 0.5 gives 50 per non-lethal hit, or 250 with the bonus.

@@ -300,7 +300,7 @@ public class SmartAI : CharacterLife
     /// </summary>
     void PatrolPointSearch()
     {
-        Vector3 direction = Vector3.zero;
+        Vector3 direction = _patrolDirection;
         int terrainLayer = 1 << 8;
         int walkable = ~terrainLayer;
 
@@ -310,15 +310,14 @@ public class SmartAI : CharacterLife
             float visible = Vector3.Distance(_pathPoints[i].transform.position, transform.position + _transformOffset);
             Vector3 dir = Vector3.Normalize(_pathPoints[i].transform.position - transform.position);
 
-            if (!Physics.Raycast(transform.position, dir, visible, walkable))
+            if (!Physics.Raycast(transform.position, dir, visible, walkable) && _pathPoints[i].transform.position != _patrolDirection)
             {
                 _waypoint.Add(_pathPoints[i]);
             }
         }
 
-        // The loop only ends on a point that differs from the current target; with no visible
-        // points or only that one, it never ends.
-        while (direction == _patrolDirection)
+        // Only new points are listed; with none in sight the enemy keeps its target.
+        while (direction == _patrolDirection && _waypoint.Count > 0)
         {
             direction = _waypoint[Random.Range(0, _waypoint.Count)].transform.position;
         }

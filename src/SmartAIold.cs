@@ -285,7 +285,7 @@ public class SmartAIold : CharacterLife
     // sorts thorugh all patrol points available and assigns a random new one to move towards
     private void PatrolPointSearch()
     {
-        Vector3 closest = Vector3.zero;
+        Vector3 closest = _patrolDirection;
 
         LayerMask levelMask = 1 << 8;
         levelMask = ~levelMask;
@@ -296,17 +296,15 @@ public class SmartAIold : CharacterLife
             Vector3 direction = Vector3.Normalize(_patrolPoints[i].transform.position - transform.position);
             
             // it raycasts from the NPC towards the patrol point to determine if another one is select
-            if (!Physics.Raycast(transform.position, direction, sphereDistance, levelMask))
+            if (!Physics.Raycast(transform.position, direction, sphereDistance, levelMask) && _patrolPoints[i].transform.position != _patrolDirection)
             {
                 _patrolPoint.Add(_patrolPoints[i]);
             }
 
         }
 
-        // Loops until the pick differs from _patrolDirection. With no visible points
-        // Random.Range(0,0) returns 0 and indexing the empty list throws. If the only visible
-        // point is the current target, this never ends.
-        while (closest == _patrolDirection)
+        // Only new points are listed; with none in sight the NPC keeps its target.
+        while (closest == _patrolDirection && _patrolPoint.Count > 0)
         {
             closest = _patrolPoint[Random.Range(0, _patrolPoint.Count)].transform.position;
         }

@@ -19,6 +19,8 @@ public class EnemyTests : Play
 		Assert.True(enemy.animation.IsPlaying("hit"));
 		Assert.Equal("enemy hurt", enemy.audio.lastPlayed.name);
 		enemy.ApplyDamage(40);
+		// A second hit in the same frame finds it dead.
+		enemy.ApplyDamage(40);
 		Frame();
 		Assert.Equal(150, Manager._levelScore);
 		Assert.Equal(1, Manager._enemiesKilled);
@@ -35,6 +37,17 @@ public class EnemyTests : Play
 		Assert.Equal(2, Manager._enemiesKilled);
 		Assert.NotNull(Obj("EnemyGibs(Clone)"));
 		Assert.True(Obj("AmmoPickup(Clone)") || Obj("HealthPickup(Clone)"));
+
+		// With no rules or spawner in the scene, hits and kills count nothing and the kill is replaced.
+		enemy = Spawn<DumbAI>(new Vector3(0, 0, 30));
+		Frame();
+		enemy._rules = null;
+		enemy._spawner = null;
+		enemy.ApplyDamage(10);
+		enemy.ApplyDamage(40);
+		Frame();
+		Assert.False(enemy);
+		Assert.Equal(350, Manager._levelScore);
 	}
 
 	[Fact]
@@ -139,6 +152,45 @@ public class EnemyTests : Play
 	}
 
 	[Fact]
+	public void RandomPatrolsGoFromWaypointToWaypointAndNeedNoneInSight()
+	{
+		WalksBetweenTwoWaypoints<HordeAI>();
+		WalksBetweenTwoWaypoints<SmartAI>();
+		WalksBetweenTwoWaypoints<SmartAIold>();
+
+		// With no waypoint in sight the patrol keeps its target, and the enemy still comes for the player.
+		foreach (bool horde in new[] { true, false })
+		{
+			Level(1);
+			foreach (GameObject point in GameObject.FindGameObjectsWithTag("Waypoint")) Object.Destroy(point);
+			Frame();
+			if (horde) Spawn<HordeAI>(new Vector3(0, 0, 6));
+			else Spawn<SmartAIold>(new Vector3(0, 0, 6));
+			Run(3);
+			Assert.True(Player._armor < 50);
+		}
+	}
+
+	// With only the waypoints at (8,0,0) and (0,0,8) and the player far off, a random patrol goes
+	// from one to the other and never makes for the origin.
+	void WalksBetweenTwoWaypoints<T>() where T : Component
+	{
+		Level(1);
+		foreach (GameObject point in GameObject.FindGameObjectsWithTag("Waypoint"))
+			if (point.transform.position.x + point.transform.position.z < 0) Object.Destroy(point);
+		Player.transform.position = new Vector3(0, 0, -40);
+		Frame();
+		T enemy = Spawn<T>(new Vector3(8, 0, 8));
+		float closest = float.MaxValue;
+		for (int i = 0; i < 900; i++)
+		{
+			Frame();
+			closest = System.Math.Min(closest, enemy.transform.position.magnitude);
+		}
+		Assert.True(closest > 4, typeof(T).Name);
+	}
+
+	[Fact]
 	public void HordeAIoldMakesForTheWaypointNearestThePlayerThenChasesAndHits()
 	{
 		Level(1);
@@ -204,6 +256,10 @@ public class EnemyTests : Play
 		weapon.Shoot(true);
 		Assert.Equal(WeaponStatus.normal, weapon._status);
 		Assert.Equal(0, weapon._numberClips);
+		// With no clips left a premature reload does nothing.
+		gun.AddComponent<Animation>();
+		weapon.PrematureReload(true);
+		Assert.Equal(WeaponStatus.normal, weapon._status);
 		weapon.Shoot(true);
 		Run(0.5f);
 		weapon.Shoot(true);
@@ -217,6 +273,18 @@ public class EnemyTests : Play
 		Assert.True(weapon.particleEmitter.emit);
 		weapon.Shoot(false);
 		Assert.False(weapon.particleEmitter.emit);
+
+		// Without clips each shot spends one of _numberClips, at the fire rate, and the last empties it.
+		weapon._isParticleOriented = false;
+		weapon._isReloadable = false;
+		weapon._numberClips = 2;
+		Run(0.5f);
+		weapon.Shoot(true);
+		weapon.Shoot(true);
+		Assert.Equal(1, weapon._numberClips);
+		Run(0.5f);
+		weapon.Shoot(true);
+		Assert.Equal(WeaponStatus.empty, weapon._status);
 	}
 
 	[Fact]
