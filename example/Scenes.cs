@@ -189,7 +189,6 @@ public static class Scenes
 			Weapon("Rifle", 1, weapons, player, "_isRaycastBased", true, "_bulletsPerClip", 5),
 			Weapon("Shotgun", 2, weapons, player, "_projectile", bullet, "_projectileVelocity", 15, "_bulletsPerClip", 4, "_shells", 3, "_weaponAccuracy", new Vector3(3, 0, 0)),
 		};
-		sack._weaponSelected = sack._weaponsEquipped[0];
 		GameObject flash = Make("MuzzleFlash", weapons.transform.position, weapons, "Muzzleflash");
 		flash.AddComponent<Renderer>().enabled = false;
 		flash.AddComponent<MuzzleFlash>();

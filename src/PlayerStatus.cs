@@ -17,6 +17,12 @@ public class PlayerStatus : MonoBehaviour
 	// applies damage to the player (reduces armor, if not active or if it's 0 and the character is not fragged already, reduces life)
     public void ApplyDamage(int damage)
     {
+        // a dead or gibbed player takes no more damage, e.g. from a second hit in the same frame
+        if (_life <= 0)
+        {
+            return;
+        }
+
         // While armour lasts it takes the whole hit and stops at 0; damage beyond what was left is
         // dropped, and life is untouched on that hit.
         if (_hasArmor && _armor > 0)

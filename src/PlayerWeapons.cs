@@ -35,10 +35,10 @@ public class PlayerWeapons : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		MeleeAttackAnimSetup();
-		_meleeCollider.enabled=false;
 		// _weaponSelectedIndex has to be inside _weaponsEquipped, or this lookup throws.
 		_weaponSelected=_weaponsEquipped[_weaponSelectedIndex];
+		MeleeAttackAnimSetup();
+		_meleeCollider.enabled=false;
 		_weaponSelected._renderEnabled=true;		
 	}
 	
@@ -201,6 +201,10 @@ public class PlayerWeapons : MonoBehaviour
 					}
 				}
 			}
+			else
+			{
+				_weaponSelected.Shoot(false);
+			}
 		}
 	}
 	
@@ -230,7 +234,11 @@ public class PlayerWeapons : MonoBehaviour
 			else
 			{
 				_meleeCollider.enabled=false;
-				_isAttacking=false;
+				// The attack ends once the clip is past the zone.
+				if(_weaponSelected._player.animation[_meleeAnimationName].normalizedTime >=_activateColliderTimeOnAnimation.y)
+				{
+					_isAttacking=false;
+				}
 			}
 		}
 		else

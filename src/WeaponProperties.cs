@@ -77,6 +77,11 @@ public class WeaponProperties : MonoBehaviour
 	
 	public void Shoot(bool isShooting)
 	{
+		// A particle weapon stops emitting while it reloads or is empty.
+		if(_isParticleOriented && _status!=WeaponStatus.normal)
+		{
+			particleEmitter.emit=false;
+		}
 		switch(_status)
 		{
 		case WeaponStatus.normal:
@@ -133,7 +138,8 @@ public class WeaponProperties : MonoBehaviour
 			else
 			{
 				_numberClips--;
-				if(_numberClips ==0)
+				_shootTime=Time.time+_fireRate;
+				if(_numberClips <=0)
 				{
 					_status=WeaponStatus.empty;
 				}
@@ -170,6 +176,7 @@ public class WeaponProperties : MonoBehaviour
 	{
 		if(_numberClips >0)
 		{
+			_reloadTime=Time.time+_reloadVelocity;
 			_status=WeaponStatus.reloading;
 		}
 	}
@@ -192,7 +199,8 @@ public class WeaponProperties : MonoBehaviour
 			_player.animation.Play(_shootAnimationName);
 		}
 		
-		// Particle weapons keep emitting until Shooting is called with false.
+		// Particle weapons keep emitting until Shooting is called with false, or a reload or empty state
+		// begins.
 		if(_isParticleOriented)
 		{
 			particleEmitter.emit=true;

@@ -153,7 +153,7 @@ public class PlayerTests : Play
 
 		blaster._numberClips = 1;
 		Input.SetButton("Fire1", false);
-		Run(0.1f);
+		Run(1.6f);
 		Assert.Equal(WeaponStatus.normal, blaster._status);
 		Assert.Equal(10, blaster._numberBullets);
 		Obj("Blaster").SendMessage("PrematureReload", true);
@@ -161,6 +161,31 @@ public class PlayerTests : Play
 		blaster._numberClips = 1;
 		Obj("Blaster").SendMessage("PrematureReload", true);
 		Assert.Equal(WeaponStatus.reloading, blaster._status);
+
+		// Without clips each shot spends one of _numberClips at the fire rate, and at none it empties.
+		Level(1);
+		blaster = Weapons._weaponSelected;
+		blaster._isReloadable = false;
+		blaster._numberClips = 2;
+		Input.SetButton("Fire1", true);
+		Run(0.1f);
+		Assert.Equal(1, blaster._numberClips);
+		blaster._numberClips = 0;
+		Run(0.3f);
+		Assert.Equal(WeaponStatus.empty, blaster._status);
+
+		// A particle weapon stops emitting once its clip runs out.
+		Input.SetButton("Fire1", false);
+		Level(1);
+		blaster = Weapons._weaponSelected;
+		blaster._isParticleOriented = true;
+		Obj("Blaster").AddComponent<ParticleEmitter>();
+		blaster._numberBullets = 1;
+		Input.SetButton("Fire1", true);
+		Frame();
+		Assert.Equal(WeaponStatus.reloading, blaster._status);
+		Frame();
+		Assert.False(blaster.particleEmitter.emit);
 	}
 
 	[Fact]
@@ -186,6 +211,8 @@ public class PlayerTests : Play
 		Frame();
 		Assert.Equal(0, enemy._life);
 
+		// In zone mode the collider is on only while the clip is inside the zone.
+		Run(1);
 		Weapons._isTimeAnimationBasedOrZoneBased = false;
 		Weapons._activateColliderTimeOnAnimation = new Vector2(0.2f, 0.5f);
 		Input.SetButton("Fire2", false);
@@ -193,10 +220,9 @@ public class PlayerTests : Play
 		Frame();
 		Assert.False(Weapons._meleeCollider.enabled);
 		Run(0.25f);
-		Input.SetButton("Fire2", false);
-		Input.SetButton("Fire2", true);
-		Frame();
 		Assert.True(Weapons._meleeCollider.enabled);
+		Run(0.5f);
+		Assert.False(Weapons._meleeCollider.enabled);
 	}
 
 	[Fact]
@@ -235,7 +261,7 @@ public class PlayerTests : Play
 		Assert.Equal(1, Weapons._weaponSelectedIndex);
 		blaster._numberClips = 2;
 		Input.SetAxis("Mouse ScrollWheel", -1);
-		Run(0.1f);
+		Run(1.6f);
 		Assert.Equal(0, Weapons._weaponSelectedIndex);
 		Assert.Equal("10 / 1", Obj("Ammo").GetComponent<GUIText>().text);
 
