@@ -31,40 +31,40 @@ public static class Program
 		string line;
 		while ((line = Console.ReadLine()) != null)
 		{
-			string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-			if (w.Length == 0 || w[0].StartsWith("#")) continue;
-			switch (w[0])
+			string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+			if (words.Length == 0 || words[0].StartsWith("#")) continue;
+			switch (words[0])
 			{
 				case "wait":
-					for (int i = (int)Math.Round(Number(w[1]) * 60); i > 0; i--)
+					for (int i = (int)Math.Round(Number(words[1]) * 60); i > 0; i--)
 					{
 						Host.Frame(1f / 60);
 						Show();
 					}
 					break;
-				case "axis": Input.SetAxis(w[1], Number(w[2])); break;
-				case "hold": Input.SetButton(w[1], true); break;
-				case "release": Input.SetButton(w[1], false); break;
-				case "key": Input.PressKey(Enum.Parse<KeyCode>(w[1], true)); break;
-				case "mouse": Input.mousePosition = new Vector3(Number(w[1]), Number(w[2]), 0); break;
-				case "wheel": Input.SetAxis("Mouse ScrollWheel", Number(w[1])); break;
-				case "touch": Input.SetTouch(w.Length > 3 ? (int)Number(w[3]) : 0, new Vector2(Number(w[1]), Number(w[2]))); break;
-				case "untouch": Input.ReleaseTouch(w.Length > 1 ? (int)Number(w[1]) : 0); break;
-				case "platform": Application.platform = Enum.Parse<RuntimePlatform>(w[1], true); break;
+				case "axis": Input.SetAxis(words[1], Number(words[2])); break;
+				case "hold": Input.SetButton(words[1], true); break;
+				case "release": Input.SetButton(words[1], false); break;
+				case "key": Input.PressKey(Enum.Parse<KeyCode>(words[1], true)); break;
+				case "mouse": Input.mousePosition = new Vector3(Number(words[1]), Number(words[2]), 0); break;
+				case "wheel": Input.SetAxis("Mouse ScrollWheel", Number(words[1])); break;
+				case "touch": Input.SetTouch(words.Length > 3 ? (int)Number(words[3]) : 0, new Vector2(Number(words[1]), Number(words[2]))); break;
+				case "untouch": Input.ReleaseTouch(words.Length > 1 ? (int)Number(words[1]) : 0); break;
+				case "platform": Application.platform = Enum.Parse<RuntimePlatform>(words[1], true); break;
 				case "send":
-					GameObject target = GameObject.Find(w[1]);
-					if (target == null) Console.WriteLine("no object " + w[1]);
-					else target.SendMessage(w[2], w.Length > 3 ? Number(w[3]) : null);
+					GameObject target = GameObject.Find(words[1]);
+					if (target == null) Console.WriteLine("no object " + words[1]);
+					else target.SendMessage(words[2], words.Length > 3 ? Number(words[3]) : null);
 					break;
 				case "where":
-					GameObject seen = GameObject.Find(w[1]);
+					GameObject seen = GameObject.Find(words[1]);
 					if (seen == null)
 					{
-						Console.WriteLine("no object " + w[1]);
+						Console.WriteLine("no object " + words[1]);
 						break;
 					}
 					string[] clips = seen.animation ? seen.animation.Cast<AnimationState>().Where(c => seen.animation.IsPlaying(c.name)).Select(c => c.name).ToArray() : new string[0];
-					Console.WriteLine(Time.time.ToString("0.00") + " [" + w[1] + "] at " + seen.transform.position + (clips.Length > 0 ? " playing " + string.Join(", ", clips) : ""));
+					Console.WriteLine(Time.time.ToString("0.00") + " [" + words[1] + "] at " + seen.transform.position + (clips.Length > 0 ? " playing " + string.Join(", ", clips) : ""));
 					break;
 				default: Console.WriteLine("unknown line: " + line); break;
 			}

@@ -23,9 +23,9 @@ public class EnemyController : MonoBehaviour {
 	private float speed = 500;
 	private Vector3 velocity = Vector3.zero;
 	RaycastHit hit;
-	CharacterController c;
+	CharacterController controller;
 	void Start () {
-		c =GetComponent<CharacterController> ();
+		controller =GetComponent<CharacterController> ();
 		GetComponent<Rigidbody> ().AddForce (-Vector3.up);
 		Target = GameObject.FindWithTag ("Player").transform;
 	}
@@ -89,7 +89,7 @@ public class EnemyController : MonoBehaviour {
 	public void Chase () {
 		Vector3 direction = transform.TransformDirection (Vector3.forward);
 		transform.LookAt (Target);
-		c.SimpleMove (direction * RunSpeed);
+		controller.SimpleMove (direction * RunSpeed);
 		animation.Play ("walk2");
 	}
 
@@ -100,7 +100,7 @@ public class EnemyController : MonoBehaviour {
 			transform.Rotate (Vector3.up, TurningAngle);
 		}
 		Vector3 direction = transform.TransformDirection (Vector3.forward);
-		c.SimpleMove (direction * RunSpeed);
+		controller.SimpleMove (direction * RunSpeed);
 		animation.Play ("walk1");
 	}
 }

@@ -77,11 +77,11 @@ public class TopDownControl2 : PlayerStatus
 			_moveDirection=new Vector3(Input.GetAxis("Horizontal"),0.0f,Input.GetAxis("Vertical")); //with the arrow or asdw keys
 			// The aim is the mouse offset from the screen centre, laid onto x/z. On 800x600 with
 			// the mouse at (500,300), the aim is (100,0,0) and the character faces +x.
-			Vector3 mousePos1=new Vector3(Screen.width*0.5f,0.0f,Screen.height*0.5f);
-			Vector3 mousePos2=Input.mousePosition;
-			mousePos2.z=mousePos2.y;		
-			mousePos2.y=0.0f;
-			_aimDirection=(mousePos2-mousePos1);//send the mousepos like a direction
+			Vector3 screenCentre=new Vector3(Screen.width*0.5f,0.0f,Screen.height*0.5f);
+			Vector3 mousePos=Input.mousePosition;
+			mousePos.z=mousePos.y;		
+			mousePos.y=0.0f;
+			_aimDirection=(mousePos-screenCentre);//send the mousepos like a direction
 			rot=Quaternion.LookRotation(_aimDirection);
 			
 			if(_moveDirection != Vector3.zero)

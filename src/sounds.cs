@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class sounds: MonoBehaviour {
 
-    AudioSource a;
+    AudioSource audioSource;
     int sound;
     bool pressed;
     public GameObject on;
@@ -13,8 +13,8 @@ public class sounds: MonoBehaviour {
     /// Writes 1 to "sound" on every start, so the saved setting and the icons reset to sound on.
     /// </summary>
     void Start() {
-        a = GetComponent<AudioSource>();
-        a.enabled = true;
+        audioSource = GetComponent<AudioSource>();
+        audioSource.enabled = true;
         
         on.SetActive(true);
         off.SetActive(false);
@@ -48,7 +48,7 @@ public class sounds: MonoBehaviour {
         {
             PlayerPrefs.SetInt("sound", 0); 
             print("off : " + PlayerPrefs.GetInt("sound"));
-            a.enabled = false;
+            audioSource.enabled = false;
             pressed = true;
             
 
@@ -56,7 +56,7 @@ public class sounds: MonoBehaviour {
         }
         if (buttonName == "off" && pressed == false)
         {
-            a.enabled = true;
+            audioSource.enabled = true;
             PlayerPrefs.SetInt("sound", 1); 
             print("on : " + PlayerPrefs.GetInt("sound"));
             pressed = true;
