@@ -7,12 +7,11 @@ public class SoundManagerChildern : MonoBehaviour {
 
         if(PlayerPrefs.GetInt("sound", 1) == 0)
         {
-            Component[] listeners = GetComponentsInChildren<AudioListener>();
+            AudioListener[] listeners = GetComponentsInChildren<AudioListener>();
 
-            foreach (Component l in listeners)
+            foreach (AudioListener listener in listeners)
             {
-                AudioListener A = (AudioListener)l;
-                A.enabled = false;
+                listener.enabled = false;
             }
         }
 	}
