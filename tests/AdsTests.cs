@@ -3,7 +3,7 @@ using GoogleMobileAds.Android;
 using UnityEngine;
 using Xunit;
 
-// Jobs 37-40: ads and NGUI's inventory examples, on their stand-ins and replacements.
+// Ads and NGUI's inventory examples, on their stand-ins and replacements.
 public class AdsTests : Play
 {
 	[Fact]

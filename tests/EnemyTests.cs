@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// Jobs 19-28: the enemies.
+// The enemies.
 public class EnemyTests : Play
 {
 	GameManager Manager { get { return Find<GameManager>(); } }

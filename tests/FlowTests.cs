@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 1-10: menu, flow and screens.
+// Menu, flow and screens.
 public class FlowTests : Play
 {
 	[Fact]

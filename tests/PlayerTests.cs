@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 11-18: the player.
+// The player.
 public class PlayerTests : Play
 {
 	PlayerStatus Player { get { return Find<PlayerStatus>(); } }

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using Saved = PreviewLabs.PlayerPrefs;
 
-// Jobs 29-32: game modes, the HUD they drive and the stage-clear tally.
+// Game modes, the HUD they drive and the stage-clear tally.
 public class RulesTests : Play
 {
 	GameManager Manager { get { return Find<GameManager>(); } }

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using Saved = PreviewLabs.PlayerPrefs;
 
-// Jobs 33-36: the shop and the weapon stats kept between scenes.
+// The shop and the weapon stats kept between scenes.
 public class ShopTests : Play
 {
 	OpenShop Shop(bool advanced)
